@@ -1,0 +1,9 @@
+using System;
+
+namespace Quest.Common.Storage.Interfaces.Diagnostics
+{
+    public interface IAdvContentStorageDiagnostics
+    {
+        event EventHandler Changed;
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Quest.Common.Storage.Interfaces.Diagnostics
+{
+    public interface ITransactionHolderDiagnostics
+    {
+        IList<ITransactionDiagnostics> GetTransactions();
+
+        IList<StorageMappingRow> GetMappingRows();
+    }
+}

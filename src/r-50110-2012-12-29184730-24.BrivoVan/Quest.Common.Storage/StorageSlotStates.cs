@@ -1,0 +1,8 @@
+namespace Quest.Common.Storage
+{
+    public enum StorageSlotStates
+    {
+        Active = 1,
+        Free = 2,
+    }
+}

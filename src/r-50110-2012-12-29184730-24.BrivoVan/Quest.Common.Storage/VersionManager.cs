@@ -1,0 +1,23 @@
+using System;
+
+namespace Quest.Common.Storage
+{
+    public static class VersionManager<TType>
+    {
+        public static int GetNextVersion()
+        {
+            lock (m_syncObj)
+            {
+                return ++ms_currentVersion;
+            }
+        }
+
+        public static Type GetControledType()
+        {
+            return typeof(TType);
+        }
+
+        private static readonly Object m_syncObj = new object();
+        private static int ms_currentVersion;
+    }
+}
