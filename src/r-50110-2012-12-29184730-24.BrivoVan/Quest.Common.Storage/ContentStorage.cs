@@ -37,7 +37,7 @@ namespace Quest.Common.Storage
                 case ContentStorageTypes.AppendNew:
                     return new AppendStoragePointerMap();
                 case ContentStorageTypes.FillFreeBlocks:
-                    return new AppendStoragePointerMap();
+                    return new MergeStoragePointerMap();
                 default:
                     throw new ApplicationException("Wrong logical branch.");
             }
@@ -275,7 +275,7 @@ namespace Quest.Common.Storage
             lock (m_syncObj)
             {
                 var length = m_storageStream.Position;
-                long position = 0;
+                long position = 1;
                 var slots = new System.Collections.Generic.List<IStorageSlot>();
                 var freeMap = m_storageMap.GetDiagnostics();
                 while (position < length)

@@ -4,6 +4,10 @@ namespace Quest.Common.Storage.Interfaces.Diagnostics
 {
     public interface ITransactionHolderDiagnostics
     {
+        bool IsSupportTransactions { get; }
+
+        int ActiveTransactionsCount { get; }
+
         IList<ITransactionDiagnostics> GetTransactions();
 
         IList<StorageMappingRow> GetMappingRows();
