@@ -280,11 +280,11 @@ namespace Quest.Common.Storage
                 var freeMap = m_storageMap.GetDiagnostics();
                 while (position < length)
                 {
-                    long freeLenght;
+                    long freeLength;
                     StorageSlot<TContent> slot;
-                    if (freeMap.TryGetFreeBlock(position, out freeLenght))
+                    if (freeMap.TryGetFreeBlock(position, out freeLength))
                     {
-                        slot = new StorageSlot<TContent>(position, freeLenght, StorageSlotStates.Free, default(TContent));
+                        slot = new StorageSlot<TContent>(position, freeLength, StorageSlotStates.Free, default(TContent));
                     }
                     else
                     {

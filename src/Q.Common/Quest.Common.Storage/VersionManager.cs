@@ -6,7 +6,7 @@ namespace Quest.Common.Storage
     {
         public static int GetNextVersion()
         {
-            lock (m_syncObj)
+            lock (ms_syncObj)
             {
                 return ++ms_currentVersion;
             }
@@ -17,7 +17,7 @@ namespace Quest.Common.Storage
             return typeof(TType);
         }
 
-        private static readonly Object m_syncObj = new object();
+        private static readonly Object ms_syncObj = new object();
         private static int ms_currentVersion;
     }
 }
