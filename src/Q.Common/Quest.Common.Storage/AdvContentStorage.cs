@@ -43,7 +43,7 @@ namespace Quest.Common.Storage
         public void DropContent(TStoragePtr storagePtr)
         {
             m_storage.DeleteContent(m_controller.GetPointer(storagePtr));
-            m_controller.SetPointer(storagePtr, -1);
+            m_controller.SetPointer(storagePtr, NullIndex);
             OnChanged();
         }
 

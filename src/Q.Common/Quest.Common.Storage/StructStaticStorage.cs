@@ -81,17 +81,15 @@ namespace Quest.Common.Storage
         {
             if (index > m_count - 1)
                 m_count = index + 1;
-            long position = index * m_structSize;
-            m_storageStream.Position = position;
-            StructStaticStorage<T>.ms_formatter.SerializeTo(content, m_writer);
+            m_storageStream.Position = index * m_structSize;
+            ms_formatter.SerializeTo(content, m_writer);
             OnChanged();
         }
 
         public T GetContent(int index)
         {
-            long position = index * m_structSize;
-            m_storageStream.Position = position;
-            return StructStaticStorage<T>.ms_formatter.DeserializeFrom(m_reader);
+            m_storageStream.Position = index * m_structSize;
+            return ms_formatter.DeserializeFrom(m_reader);
         }
 
         public IContentStorageDiagnostics GetDiagnostics()

@@ -13,9 +13,9 @@ namespace Quest.Common.Storage.Transactions
 
         public TransactionAction(TRepairInfo repairInfo, TransactionActionTypes type, int index)
         {
-            this.m_repairInfo = repairInfo;
-            this.m_index = index;
-            this.m_type = type;
+            m_repairInfo = repairInfo;
+            m_index = index;
+            m_type = type;
         }
 
         public int Index
